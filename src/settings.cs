@@ -1588,6 +1588,7 @@ public class settings : MonoBehaviour
 
     public void LicFieldDisable()
     {
+        txtLic.interactable = false;
     }
 
 

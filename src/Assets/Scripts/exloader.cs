@@ -441,6 +441,37 @@ public class exloader : MonoBehaviour
 		}
 	}
 
+	private int GetButtonExNumber(int iEx)
+	{
+		if (globals.bFavouritesView) {
+			return globals.iFavourites [iEx-1];
+		}
+		return GetExNumber (iSelectedGroup, iEx);
+	}
+
+	public void favAddClick(int iEx)
+	{
+		int iExNumber = GetButtonExNumber (iEx);
+		if (globals.iFavCount >= 50 || System.Array.IndexOf (globals.iFavourites, iExNumber, 0, globals.iFavCount) >= 0)
+			return;
+		globals.iFavourites [globals.iFavCount++] = iExNumber;
+		globals.iFavouritechange++;
+		globals.bSettingsNeedSave = true;
+	}
+
+	public void favRemoveClick(int iEx)
+	{
+		int iExNumber = GetButtonExNumber (iEx);
+		int i = System.Array.IndexOf (globals.iFavourites, iExNumber, 0, globals.iFavCount);
+		if (i < 0)
+			return;
+		System.Array.Copy (globals.iFavourites, i + 1, globals.iFavourites, i, globals.iFavCount - i - 1);
+		globals.iFavCount--;
+		globals.iFavouritechange++;
+		globals.bSettingsNeedSave = true;
+		RefreshFavourites ();
+	}
+
 	public void ShowLastSelection()
 	{
 		int iLastEx = PlayerPrefs.GetInt ("LastEx");

@@ -14,17 +14,7 @@ public class license : MonoBehaviour
 
 	public string Md5Sum(string strToEncrypt)
 	{
-	    UTF8Encoding ByteConverter = new UTF8Encoding();
-    	byte[] InputLicStringBytes = ByteConverter.GetBytes(strToEncrypt);
-	    MD5CryptoServiceProvider Md5CSP = new MD5CryptoServiceProvider();
-	    byte[] HashedBytes = Md5CSP.ComputeHash(InputLicStringBytes);
-	    string InputLicString = "";
-	    for (int i=0; i < HashedBytes.Length; i++)
-		{
-			InputLicString += Convert.ToString(HashedBytes[i], 16).PadLeft(2, '0');
-		}
-		InputLicString = InputLicString.PadLeft(32, '0');
-		return InputLicString.ToUpper();
+		return globals.Md5Sum(strToEncrypt);
 	}
 
 

@@ -340,7 +340,7 @@ break;
 		}
 	}
 
-	IEnumerator UpdateLicenseTask(string sLic)
+	public IEnumerator UpdateLicenseTask(string sLic)
 	{
 		iServerResponse = 2;
 		string sUrl = "https://admin.example/public/register_lic.php?action=refresh&lic="+WWW.EscapeURL(sLic)+"&apiversion=341";

@@ -42,6 +42,7 @@ public class upgrade : MonoBehaviour
 			if ("upgrade" == sResponse)
 			{
 				goUpdateIcon.SetActive(true);
+				sUrlTarget = parser.Txt("_URL_DOWNLOAD");
 			}
 		}
 
