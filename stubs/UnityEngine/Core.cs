@@ -326,11 +326,6 @@ namespace UnityEngine
                 return new Sprite { name = stem };
             return null;
         }
-
-        public static T Load<T>(string path) where T : Object
-        {
-            return Load(path, typeof(T)) as T;
-        }
     }
 
     public static class Screen

@@ -25,32 +25,13 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            if (original is GameObject go)
-            {
-                GameObject copy = Engine.CloneTree(go, parent);
-                return (T)(Object)copy;
-            }
-            if (original is Component c)
-            {
-                GameObject copy = Engine.CloneTree(c.gameObject, parent);
-                int index = c.gameObject.components.IndexOf(c);
-                return (T)(Object)copy.components[index];
-            }
-            Object o = (Object)original.MemberwiseCloneInternal();
-            o.destroyed = false;
-            return (T)o;
+            return (T)(Object)Engine.CloneTree(original as GameObject, parent);
         }
 
         public static void Destroy(Object obj)
         {
-            if (obj == null || obj.destroyed)
-                return;
-            if (obj is GameObject go)
+            if (obj is GameObject go && !go.destroyed)
                 Engine.DestroyGameObject(go);
-            else if (obj is Component c)
-                Engine.DestroyComponent(c);
-            else
-                obj.destroyed = true;
         }
     }
 
@@ -574,20 +555,6 @@ namespace UnityEngine
             }
             foreach (Transform child in go.transform.children.ToArray())
                 DestroyTree(child.gameObject);
-        }
-
-        internal static void DestroyComponent(Component c)
-        {
-            c.destroyed = true;
-            if (c.gameObject != null)
-                c.gameObject.components.Remove(c);
-            if (c is MonoBehaviour b)
-            {
-                if (loaded && b.enabled && b.awoken && b.gameObject != null && b.gameObject.activeInHierarchy)
-                    Send(b, "OnDisable");
-                behaviours.Remove(b);
-                StopCoroutines(b);
-            }
         }
 
         internal static GameObject CloneTree(GameObject original, Transform parent)
