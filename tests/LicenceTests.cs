@@ -138,9 +138,8 @@ public class LicenceTests : SceneTest
 	[Fact]
 	public void PaidStoreLicensesTheUser()
 	{
-		FakeStore.paid = true;	// the test's own call
 		LoadSaved(false);
-		FakeStore.paid = true;
+		FakeStore.paid = true;	// the test's own call
 		Frames(1);
 		Assert.True(globals.bValidSubscription);
 		Assert.True(globals.bLicOk);
