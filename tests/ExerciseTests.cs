@@ -11,14 +11,6 @@ public class ExerciseTests : SceneTest
 {
 	static int[] Group2 = { 201, 202, 203, 204, 205, 206, 207, 208, 209, 210, 211, 212, 213, 216 };
 
-	void Licensed()
-	{
-		LoadSaved();
-		Frames(1);
-		Get<MenuHandler>().select(3);
-		Frames(0.2f);
-	}
-
 	void Serve(params int[] iVideos)
 	{
 		foreach (int iEx in iVideos)
@@ -32,7 +24,7 @@ public class ExerciseTests : SceneTest
 	[Fact]
 	public void GroupShowsItsExercisesDownloadMarksAndTheDownloadAllSlotLast()
 	{
-		Licensed();
+		OpenTab(3);
 		File.WriteAllText(Video(202), "video");
 		exloader ex = Get<exloader>();
 		ex.LoadImages(2);
@@ -62,7 +54,7 @@ public class ExerciseTests : SceneTest
 	{
 		StartServer();
 		Serve(Group2);
-		Licensed();
+		OpenTab(3);
 		exloader ex = Get<exloader>();
 		ex.LoadImages(2);
 		ex.exClick(1);
@@ -81,7 +73,7 @@ public class ExerciseTests : SceneTest
 	{
 		StartServer();
 		Serve(201, 203);
-		Licensed();
+		OpenTab(3);
 		Get<exloader>().LoadImages(2);
 		Get<exloader>().exClick(15);
 		Frames(30);
@@ -95,7 +87,7 @@ public class ExerciseTests : SceneTest
 	[Fact]
 	public void FavouritesAreAddedOnceShownListedAndSaved()
 	{
-		Licensed();
+		OpenTab(3);
 		exloader ex = Get<exloader>();
 		ex.LoadImages(3);
 		ex.favAddClick(1);
@@ -122,7 +114,7 @@ public class ExerciseTests : SceneTest
 	[Fact]
 	public void RemovingAFavouriteUpdatesTheViewAndTheList()
 	{
-		Licensed();
+		OpenTab(3);
 		exloader ex = Get<exloader>();
 		ex.LoadImages(3);
 		ex.favAddClick(1);
@@ -149,7 +141,7 @@ public class ExerciseTests : SceneTest
 	[Fact]
 	public void PlayerPlaysTheSelectedVideoWithVolumeAndMuteAndStopsOnLeaving()
 	{
-		Licensed();
+		OpenTab(3);
 		File.WriteAllText(Video(101), "video");
 		Get<exloader>().LoadImages(1);
 		Get<exloader>().hoverButtonsOn(1);
@@ -178,7 +170,7 @@ public class ExerciseTests : SceneTest
 	[Fact]
 	public void VolumeWaitsForAPreparedVideo()
 	{
-		Licensed();
+		OpenTab(3);
 		Get<exloader>().hoverButtonsOn(1);	// not downloaded
 		Get<MenuHandler>().select(7);
 		Frames(0.3f);
@@ -191,7 +183,7 @@ public class ExerciseTests : SceneTest
 	[Fact]
 	public void HelpOpensWithItsPlayerStopped()
 	{
-		Licensed();
+		OpenTab(3);
 		VideoPlayer vp = Ui<VideoPlayer>("vpHelp");
 		vp.url = Video(101);
 		File.WriteAllText(vp.url, "video");

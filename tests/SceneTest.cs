@@ -83,6 +83,15 @@ public abstract class SceneTest : IDisposable
 		globals.bLicOk = bLicensed;	// behind the licence check
 	}
 
+	// a licensed start, then the menu's tab iState opened
+	protected void OpenTab(int iState)
+	{
+		LoadSaved();
+		Frames(1);
+		Get<MenuHandler>().select(iState);
+		Frames(0.2f);
+	}
+
 	protected void Frames(float fSeconds, float fDt = 0.1f)
 	{
 		Engine.Run(fSeconds, fDt);

@@ -67,10 +67,7 @@ public class SettingsTests : SceneTest
 	[Fact]
 	public void SettingsLicenceFieldRefusesABadKeyAndTakesTheHrModeCodes()
 	{
-		LoadSaved();
-		Frames(1);
-		Get<MenuHandler>().select(2);
-		Frames(0.2f);
+		OpenTab(2);
 		Assert.False(Ui<TMP_InputField>("std_txtLic").interactable);
 		settings set = Get<settings>();
 		Ui<TMP_InputField>("std_txtLic").text = "ABCDEFGHIJKLMNOPQRST2000012345";
@@ -88,10 +85,7 @@ public class SettingsTests : SceneTest
 	[Fact]
 	public void SettingsShowSavedValuesAndAChangeIsSavedAndReadBack()
 	{
-		LoadSaved();
-		Frames(1);
-		Get<MenuHandler>().select(2);
-		Frames(0.2f);
+		OpenTab(2);
 		Assert.True(Ui<Toggle>("std_tglTiming60").isOn);
 		Assert.True(Ui<Toggle>("std_tglRandomGroup16").isOn);
 		Assert.Equal("09.00", Ui<TMP_InputField>("std_txtTimingOwn1").text);
@@ -120,10 +114,7 @@ public class SettingsTests : SceneTest
 	[Fact]
 	public void BadTimeTurnsItsFieldRed()
 	{
-		LoadSaved();
-		Frames(1);
-		Get<MenuHandler>().select(2);
-		Frames(0.2f);
+		OpenTab(2);
 		Ui<Text>("txtTime").text = "12.5";
 		Frames(0.1f);
 		Assert.Equal(248f / 255, Ui<InputField>("ifTextField").colors.normalColor.r, 3);
@@ -163,10 +154,7 @@ public class SettingsTests : SceneTest
 	[Fact]
 	public void QualityAndMusicChangesDropDownloadedVideosAndThePoolIsRebuilt()
 	{
-		LoadSaved();
-		Frames(1);
-		Get<MenuHandler>().select(2);
-		Frames(0.2f);
+		OpenTab(2);
 		File.WriteAllText(Video(101), "video");
 		Ui<Toggle>("std_tglQualityMedium").isOn = false;
 		Ui<Toggle>("std_tglQualityLow").isOn = true;

@@ -71,10 +71,7 @@ public class StartupTests : SceneTest
 	[Fact]
 	public void BuyTabOpensTheContinueAddressForPersonalLicences()
 	{
-		LoadSaved();
-		Frames(1);
-		Get<MenuHandler>().select(9);
-		Frames(0.1f);
+		OpenTab(9);
 		Assert.True(Shown("lrBuy"));
 		Assert.Contains("Application.OpenURL: https://admin.example/continue", Log);
 	}
