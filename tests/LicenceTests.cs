@@ -38,6 +38,10 @@ public class LicenceTests : SceneTest
 		Ui<InputField>("inputPin").text = "12";
 		reg.CheckPinLen();
 		Assert.Equal("Enter the personal activation code sent to you by e-mail", Ui<Text>("txtInstructions").text);
+		Ui<InputField>("inputEmail").text = "bob@example.org";	// a second address: its answer shows too
+		reg.ConfirmEmail();
+		Frames(0.3f);
+		Assert.Equal("The e-mail address has not been linked to the licence", Ui<Text>("txtInstructions").text);
 		Ui<InputField>("inputPin").text = "1234";
 		reg.CheckPinLen();
 		Frames(0.3f);

@@ -172,6 +172,7 @@ public class register : MonoBehaviour
 	{
 		int iRetrycount = 10;
 		string sOs = "";
+		iServerResponse = 2;
 
 		while(iRetrycount-- > 0)
 		{
