@@ -99,6 +99,12 @@ public static class Scene
 			Components[type] = Obj(Placement.TryGetValue(type, out sObject) ? sObject : "Main").AddComponent(type);
 		}
 
+		// the own-time rule (SettingOwnTimes) works on the settings screen's own-time toggles
+		for (int i = 1; i <= 8; i++)
+		{
+			Objects["tglOwnTime" + i] = Obj("std_tglTimingOwn" + i, Obj("lrSettings"));
+		}
+
 		foreach (Component c in Components.Values)
 		{
 			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))

@@ -140,15 +140,18 @@ public class SettingsTests : SceneTest
 	[Fact]
 	public void LastTickedOwnTimeCannotBeUnticked()
 	{
-		LoadSaved();
-		Frames(1);
-		Get<MenuHandler>().select(2);
-		Ui<Toggle>("tglOwnTime1").isOn = true;
-		Frames(0.2f);
-		Assert.False(Ui<Toggle>("tglOwnTime1").interactable);
-		Ui<Toggle>("tglOwnTime2").isOn = true;
+		OpenTab(2);
+		Toggle own1 = Ui<Toggle>("std_tglTimingOwn1"), own2 = Ui<Toggle>("std_tglTimingOwn2");
+		Assert.True(own1.isOn && !own2.isOn);
+		Assert.False(own1.interactable);	// the last one ticked: the user cannot untick it
+		own2.isOn = true;
 		Frames(0.1f);
-		Assert.True(Ui<Toggle>("tglOwnTime1").interactable);
+		Assert.True(own1.interactable);
+		own1.isOn = false;
+		Get<settings>().SettingsChange();
+		Frames(0.1f);
+		Assert.False(own2.interactable);
+		Assert.Equal(2, PlayerPrefs.GetInt("owntimes"));
 	}
 
 	[Fact]
