@@ -165,6 +165,15 @@ public class ExerciseTests : SceneTest
 		Frames(0.2f);
 		Assert.False(globals.bVideoPrepared);
 		Assert.False(vp.isPlaying);
+
+		Load();	// the next start plays at the saved volume
+		globals.bLicOk = true;
+		Frames(1);
+		Get<MenuHandler>().select(7);
+		Frames(0.3f);
+		Assert.True(globals.bVideoPrepared);
+		Assert.Equal(0.4f, Ui<Slider>("AudioSliderBig").value);
+		Assert.Equal(0.4f, Ui<AudioSource>("aSourceMusic").volume);
 	}
 
 	[Fact]

@@ -50,6 +50,7 @@ public class volume : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
+		AudioSlider.value = AudioSliderBig.value = globals.iVolume / 1000f;
 	}
 
 	public void MuteClick()
