@@ -26,6 +26,16 @@ public static class Scene
 	// objects the scene holds hidden until the program shows them
 	static string[] HiddenAtStart = { "goExiting", "goAccountDeleted", "goUpdateIcon", "mob_goDeleteAccount", "std_goDeleteAccount", "goTemplate" };
 
+	// the toggles of which the Unity scene keeps only one on, each set in one toggle group: the group's object, the toggles' common prefix, the rest of each name
+	static string[] ToggleGroups =
+	{
+		"tabs tgl Timing Settings Programs Statistics Help",
+		"exGroupsL exGroupL 1 2 3 4 5 6 7 8 9 10 11 12 13 14 15 16", "exGroupsP exGroupP 1 2 3 4 5 6 7 8 9 10 11 12 13 14 15 16",
+		"std_timing std_tglTiming 30 45 60 75 90 120 Own Off", "std_tab3 std_tgl RandomFav RandomGroups BodyGroups",
+		"std_quality std_tglQuality High Medium Low", "std_codec std_tglQuality H264 H265", "std_music std_tglMusic On Off",
+		"std_darkmode std_tglDarkmode On Off", "std_notification std_tglNotification Waves Birds Whistle Default Mute", "std_meeting std_tglMeeting On Off",
+	};
+
 	public static string[] Screens = typeof(MenuHandler).GetFields().Where(f => f.FieldType == typeof(GameObject)).Select(f => f.Name).ToArray();
 
 	public static T Get<T>() where T : Component
@@ -122,6 +132,16 @@ public static class Scene
 					Component part;
 					f.SetValue(c, Components.TryGetValue(f.FieldType, out part) ? part : Part(Obj(f.Name, c.gameObject), f.FieldType));
 				}
+			}
+		}
+
+		foreach (string sGroup in ToggleGroups)
+		{
+			string[] sNames = sGroup.Split(' ');
+			ToggleGroup group = (ToggleGroup)Part(Obj(sNames[0], goMain), typeof(ToggleGroup));
+			foreach (string sToggle in sNames.Skip(2))
+			{
+				Objects[sNames[1] + sToggle].GetComponent<Toggle>().group = group;
 			}
 		}
 

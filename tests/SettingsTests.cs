@@ -90,13 +90,13 @@ public class SettingsTests : SceneTest
 		Assert.True(Ui<Toggle>("std_tglRandomGroup16").isOn);
 		Assert.Equal("09.00", Ui<TMP_InputField>("std_txtTimingOwn1").text);
 
-		Ui<Toggle>("std_tglTiming60").isOn = false;
-		Ui<Toggle>("std_tglTiming30").isOn = true;
+		Ui<Toggle>("std_tglTiming30").isOn = true;	// a click: the new choice alone is switched on
 		Ui<Toggle>("std_tglRandomGroup16").isOn = false;
 		Ui<TMP_InputField>("std_txtTimingOwn1").text = "07.30";
 		Ui<TMP_InputField>("std_txtTimingOwn2").text = "25.00";
 		Get<settings>().SettingsChange();
 		Assert.Equal(30, globals.iSettingsTiming);
+		Assert.False(Ui<Toggle>("std_tglTiming60").isOn);
 		Assert.Equal("10.00", globals.sSettingsOwnTime2);	// a bad time is not taken
 		Frames(0.2f);
 
@@ -159,14 +159,12 @@ public class SettingsTests : SceneTest
 	{
 		OpenTab(2);
 		File.WriteAllText(Video(101), "video");
-		Ui<Toggle>("std_tglQualityMedium").isOn = false;
 		Ui<Toggle>("std_tglQualityLow").isOn = true;
 		Get<settings>().SettingsChange();
 		Assert.Equal(3, globals.iQuality);
 		Assert.False(File.Exists(Video(101)));
 
 		File.WriteAllText(Video(101), "video");
-		Ui<Toggle>("std_tglMusicOn").isOn = false;
 		Ui<Toggle>("std_tglMusicOff").isOn = true;
 		foreach (int i in Enumerable.Range(2, 15))
 		{

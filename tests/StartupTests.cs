@@ -50,12 +50,13 @@ public class StartupTests : SceneTest
 		LoadSaved();
 		Frames(1);
 		MenuHandler menu = Get<MenuHandler>();
-		foreach (var (iState, sScreen, sToggle) in new[] { (2, "lrSettings", "tglSettings"), (3, "lrPrograms", "tglPrograms"), (5, "lrStatistics", "tglStatistics"), (6, "lrHelp", "tglHelp"), (4, "lrTiming", "tglTiming") })
+		var tabs = new[] { (2, "lrSettings", "tglSettings"), (3, "lrPrograms", "tglPrograms"), (5, "lrStatistics", "tglStatistics"), (6, "lrHelp", "tglHelp"), (4, "lrTiming", "tglTiming") };
+		foreach (var (iState, sScreen, sToggle) in tabs)
 		{
 			menu.select(iState);
 			Frames(0.1f);
 			Assert.Equal(new[] { "MenuMain", sScreen }, Scene.OpenScreens());
-			Assert.True(Ui<Toggle>(sToggle).isOn);
+			Assert.Equal(new[] { sToggle }, tabs.Select(t => t.Item3).Where(s => Ui<Toggle>(s).isOn));	// the toggle of the state left is off
 		}
 		menu.select(7);
 		Frames(0.3f);

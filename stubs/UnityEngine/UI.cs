@@ -1,4 +1,5 @@
 // Stand-in for Unity UI (UnityEngine.UI) and TextMesh Pro (TMPro): components that hold their state, draw nothing.
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace UnityEngine.UI
@@ -17,12 +18,32 @@ namespace UnityEngine.UI
 
     public class Toggle : Selectable
     {
-        public bool isOn;
+        private ToggleGroup _group;
+        private bool _isOn;
+
+        public ToggleGroup group
+        {
+            get { return _group; }
+            set { _group = value; value.toggles.Add(this); }
+        }
+
+        // switching a toggle on switches the others of its group off
+        public bool isOn
+        {
+            get { return _isOn; }
+            set
+            {
+                _isOn = value;
+                if (value && _group != null)
+                    _group.toggles.ForEach(t => t._isOn = t == this);
+            }
+        }
     }
 
     public class ToggleGroup : MonoBehaviour
     {
         public bool allowSwitchOff;
+        internal readonly List<Toggle> toggles = new List<Toggle>();
     }
 
     public class Graphic : MonoBehaviour
