@@ -1224,6 +1224,7 @@ public class settings : MonoBehaviour
             globals.iSettingsTiming = 99999; 
         }
 
+        globals.iRandomSettings = 0;
 
         if (tglRandomFav.isOn)
         {

@@ -94,7 +94,11 @@ public class SettingsTests : SceneTest
 		Ui<Toggle>("std_tglRandomGroup16").isOn = false;
 		Ui<TMP_InputField>("std_txtTimingOwn1").text = "07.30";
 		Ui<TMP_InputField>("std_txtTimingOwn2").text = "25.00";
+		Ui<Toggle>("std_tglRandomGroups").isOn = false;	// no random mode: sitting alone is kept, change after change
+		Ui<Toggle>("std_tglRandomSitting").isOn = true;
 		Get<settings>().SettingsChange();
+		Get<settings>().SettingsChange();
+		Assert.Equal(Constants.RANDOM_SITTING, globals.iRandomSettings);
 		Assert.Equal(30, globals.iSettingsTiming);
 		Assert.False(Ui<Toggle>("std_tglTiming60").isOn);
 		Assert.Equal("10.00", globals.sSettingsOwnTime2);	// a bad time is not taken
