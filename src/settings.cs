@@ -1680,6 +1680,8 @@ public class settings : MonoBehaviour
             else
             {
                 txtDeleteAccountError.text = sError;
+                www.Dispose();
+                yield break;
             }
 
             globals.RemoveAllFiles();
@@ -1687,6 +1689,7 @@ public class settings : MonoBehaviour
             globals.bSilentQuit = true;
             Application.Quit();
         }
+        www.Dispose();
     }
 
     public void DeleteAccount()

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Text;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Purchasing;
@@ -117,6 +119,22 @@ public class LicenceTests : SceneTest
 		Assert.True(Shown("std_goDeleteAccount"));
 		set.DeleteAccountCancel();
 		Assert.False(Shown("std_goDeleteAccount"));
+
+		string sServer = Environment.GetEnvironmentVariable("UNITY_WEB_REDIRECT");
+		int iPort = FreePort();
+		HttpListener accounts = new HttpListener();	// an account server that answers with an error text
+		accounts.Prefixes.Add("http://127.0.0.1:" + iPort + "/");
+		accounts.Start();
+		accounts.BeginGetContext(r => { using (HttpListenerResponse res = accounts.EndGetContext(r).Response) res.OutputStream.Write(Encoding.UTF8.GetBytes("Unknown account")); }, null);
+		Environment.SetEnvironmentVariable("UNITY_WEB_REDIRECT", "http://127.0.0.1:" + iPort);
+		set.DeleteAccountAsk();
+		set.DeleteAccount();
+		Frames(0.2f);
+		accounts.Stop();
+		Assert.Equal("Unknown account", Ui<TextMeshProUGUI>("txtDeleteAccountError").text);
+		Assert.True(File.Exists(Video(101)));
+		Assert.False(Engine.quit);
+		Environment.SetEnvironmentVariable("UNITY_WEB_REDIRECT", sServer);
 
 		set.DeleteAccountAsk();
 		set.DeleteAccount();

@@ -33,7 +33,7 @@ public abstract class SceneTest : IDisposable
 		Log.Add((LogType.Log == type ? "" : type + ": ") + sMessage);
 	}
 
-	static int FreePort()
+	protected static int FreePort()
 	{
 		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
 		l.Start();
