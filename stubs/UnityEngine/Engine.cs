@@ -193,6 +193,11 @@ namespace UnityEngine
             return co;
         }
 
+        public void StopAllCoroutines()
+        {
+            Engine.StopCoroutines(this);
+        }
+
         public static void print(object message)
         {
             Debug.Log(message);

@@ -36,9 +36,17 @@ public class downloader : MonoBehaviour
 		}
 		else
 		{
-			File.WriteAllBytes(sFile, www.downloadHandler.data);
-			globals.iDownloadProgress = 100;
-			globals.iDownloadStatus = 1;
+			try
+			{
+				File.WriteAllBytes(sFile, www.downloadHandler.data);
+				globals.iDownloadProgress = 100;
+				globals.iDownloadStatus = 1;
+			}
+			catch (System.Exception e)
+			{
+				Debug.Log(e.Message);
+				globals.iDownloadStatus = 2;
+			}
 		}
 		www.Dispose();
 	}

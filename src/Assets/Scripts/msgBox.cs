@@ -37,6 +37,7 @@ public class msgBox : MonoBehaviour
 			txtMessage.text = globals.sMessageBoxMessage;
 			sMessageBoxMessagePrev = globals.sMessageBoxMessage;
 			goMsgBox.SetActive(true);
+			StopAllCoroutines();
 			StartCoroutine(MsgBoxHide(2f));
 		}
 	}

@@ -45,6 +45,7 @@ public class upgrade : MonoBehaviour
 				sUrlTarget = parser.Txt("_URL_DOWNLOAD");
 			}
 		}
+		www.Dispose();
 
 	}
 

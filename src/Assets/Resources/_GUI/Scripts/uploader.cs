@@ -52,6 +52,7 @@ public class uploader : MonoBehaviour
 							Debug.Log("Form upload complete!:" + sReporting);
 							PlayerPrefs.SetInt("ReportUpload", globals.GetEpoch());
 						}
+						www.Dispose();
 					}
 				}
 			}
