@@ -404,8 +404,7 @@ public class settings : MonoBehaviour
     {
         var clazz = AndroidJNI.FindClass("android.os.Build$VERSION");
         var fieldID = AndroidJNI.GetStaticFieldID(clazz, "SDK_INT", "I");
-        var sdkLevel = AndroidJNI.GetStaticIntField(clazz, fieldID);
-        return sdkLevel;
+        return AndroidJNI.GetStaticIntField(clazz, fieldID);
     }
 
     private bool h265CapableDevice()
@@ -589,22 +588,22 @@ public class settings : MonoBehaviour
         }
 
 
-        if ((globals.iRandomSettings & 1) > 0)
+        if ((globals.iRandomSettings & Constants.RANDOM_FAVOURITES) > 0)
         {
             tglRandomFav.isOn   = true;
         }
 
-        if ((globals.iRandomSettings & 2) > 0)
+        if ((globals.iRandomSettings & Constants.RANDOM_GROUPS) > 0)
         {
             tglRandomGroups.isOn    = true;
         }
 
-        if ((globals.iRandomSettings & 16) > 0)
+        if ((globals.iRandomSettings & Constants.RANDOM_BODY_GROUPS) > 0)
         {
             tglBodyGroups.isOn  = true;
         }
 
-        if ((globals.iRandomSettings & 4) > 0)
+        if ((globals.iRandomSettings & Constants.RANDOM_SITTING) > 0)
         {
             tglRandomSitting.isOn = true;
         }
@@ -613,7 +612,7 @@ public class settings : MonoBehaviour
             tglRandomSitting.isOn = false;
         }
 
-        if ((globals.iRandomSettings & 8) > 0)
+        if ((globals.iRandomSettings & Constants.RANDOM_STANDING) > 0)
         {
             tglRandomStanding.isOn = true;
         }
@@ -1228,25 +1227,25 @@ public class settings : MonoBehaviour
 
         if (tglRandomFav.isOn)
         {
-            globals.iRandomSettings = 1; 
+            globals.iRandomSettings = Constants.RANDOM_FAVOURITES; 
         }
         if (tglRandomGroups.isOn)
         {
-            globals.iRandomSettings = 2; 
+            globals.iRandomSettings = Constants.RANDOM_GROUPS; 
         }
         if (tglBodyGroups.isOn)
         {
-             globals.iRandomSettings = 16; 
+             globals.iRandomSettings = Constants.RANDOM_BODY_GROUPS; 
         }
 
         if (tglRandomSitting.isOn)
         {
-            globals.iRandomSettings = globals.iRandomSettings + 4;
+            globals.iRandomSettings = globals.iRandomSettings + Constants.RANDOM_SITTING;
         }
 
         if (tglRandomStanding.isOn)
         {
-            globals.iRandomSettings = globals.iRandomSettings + 8;
+            globals.iRandomSettings = globals.iRandomSettings + Constants.RANDOM_STANDING;
         }
 
 
@@ -1710,7 +1709,7 @@ public class settings : MonoBehaviour
         goDeleteAccount.SetActive(false);
     }
 
-#region GuiMappingg
+#region GuiMappings
         private void setGuiMappings()
         {
             int iControl = 1;
