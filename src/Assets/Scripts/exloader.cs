@@ -676,12 +676,12 @@ public class exloader : MonoBehaviour
 		globals.initRandomPool ();
         globals.bInitReady = true;
     }
-	private bool bFavouritesviewPrev = false;
+	private bool bFavouritesViewPrev = false;
 	// Update is called once per frame
 	void Update () 
 	{
-		if (bFavouritesviewPrev != globals.bFavouritesView) {
-			bFavouritesviewPrev = globals.bFavouritesView;
+		if (bFavouritesViewPrev != globals.bFavouritesView) {
+			bFavouritesViewPrev = globals.bFavouritesView;
 			RefreshFavourites ();
 		}
 

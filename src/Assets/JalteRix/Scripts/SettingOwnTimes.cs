@@ -11,14 +11,14 @@ public class SettingOwnTimes : MonoBehaviour
     public UnityEngine.UI.Toggle tglOwnTime7;
     public UnityEngine.UI.Toggle tglOwnTime8;
 
-    int iGroupCountPrev = 0;
+    int iCountSelectedPrev = 0;
 
 	/**
 	 * @brief Count selected toggles
 	 *
 	 */
 
-    int iCountSelectedGroups()
+    int CountSelectedOwnTimes()
     {
         int iCount = 0;
 
@@ -61,7 +61,7 @@ public class SettingOwnTimes : MonoBehaviour
 	 * @brief Disable toggle buttons
 	 *
 	 */
-    private void DisableSelectedGroups()
+    private void DisableSelectedOwnTimes()
     {
         if(tglOwnTime1.isOn)
         {
@@ -98,11 +98,11 @@ public class SettingOwnTimes : MonoBehaviour
     }
 
 	/**
-	 * @brief Eanble all toggle buttons
+	 * @brief Enable all toggle buttons
 	 *
 	 */
 
-    private void EnableGroups()
+    private void EnableOwnTimes()
     {
         tglOwnTime1.interactable = true;
         tglOwnTime2.interactable = true;
@@ -121,19 +121,19 @@ public class SettingOwnTimes : MonoBehaviour
  
     private void Update ()
     {
-        int iCountSelected = iCountSelectedGroups();
+        int iCountSelected = CountSelectedOwnTimes();
 
-        if(iCountSelected != iGroupCountPrev)
+        if(iCountSelected != iCountSelectedPrev)
         {
-            if(1 == iCountSelectedGroups())
+            if(1 == CountSelectedOwnTimes())
             {
-                DisableSelectedGroups();
+                DisableSelectedOwnTimes();
             }
             else
             {
-                EnableGroups();
+                EnableOwnTimes();
             }
         }
-        iGroupCountPrev = iCountSelected;
+        iCountSelectedPrev = iCountSelected;
     }
 }

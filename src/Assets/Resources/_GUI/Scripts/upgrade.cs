@@ -12,7 +12,7 @@ public class upgrade : MonoBehaviour
 	public Text txtUpgradeLabel;
 	private string sUrlTarget = "";
 	int iPrevLanguage;
-	IEnumerator doVersioCheck()
+	IEnumerator doVersionCheck()
 	{
 		string sResponse = "";
 		string sV;
@@ -72,6 +72,6 @@ public class upgrade : MonoBehaviour
 		iPrevLanguage = globals.iSettingsLanguage;
 
 		txtUpgradeLabel.text = parser.Txt("_UPGRADE_AVAILABLE");
-		StartCoroutine(doVersioCheck());
+		StartCoroutine(doVersionCheck());
 	}
 }

@@ -13,8 +13,8 @@ public class uploader : MonoBehaviour
 	IEnumerator Upload()
 	{
 
-		int iDiffer = 0;
-		string linux_path = Application.persistentDataPath + "/user2.db";
+		int iLastUpload = 0;
+		string sDbPath = Application.persistentDataPath + "/user2.db";
 		string sReporting;
 
 		yield return new WaitForSeconds(50);
@@ -24,8 +24,8 @@ public class uploader : MonoBehaviour
 			// no reporting in standalone, in personal mode or with more than two departments
 			if (!globals.bStandalone && !globals.bPersonalLicencing && globals.sDepartments.Length <= 2)
 			{
-				iDiffer = PlayerPrefs.GetInt("ReportUpload");
-				if (globals.GetEpoch() - (12 * 60 * 60) > iDiffer)
+				iLastUpload = PlayerPrefs.GetInt("ReportUpload");
+				if (globals.GetEpoch() - (12 * 60 * 60) > iLastUpload)
 				{
 					sReporting = "http://" + PlayerPrefs.GetString("Reporting");
 
@@ -36,8 +36,8 @@ public class uploader : MonoBehaviour
 					{
 						List<IMultipartFormSection> formData = new List<IMultipartFormSection>();
 
-						byte[] my_images = System.IO.File.ReadAllBytes(linux_path);
-						formData.Add(new MultipartFormFileSection("file", my_images, "user2.db", "application/x-binary"));
+						byte[] dbBytes = System.IO.File.ReadAllBytes(sDbPath);
+						formData.Add(new MultipartFormFileSection("file", dbBytes, "user2.db", "application/x-binary"));
 
 						UnityWebRequest www = UnityWebRequest.Post(sReporting, formData);
 						www.timeout = 5;

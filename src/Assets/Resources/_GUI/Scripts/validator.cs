@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class validator : MonoBehaviour
 {
 	public Text txtTime = null;
-	string txtPrev = "";
+	string sTimePrev = "";
 	public InputField ifTextField;
 	public settings objSettings;
 
@@ -26,15 +26,15 @@ public class validator : MonoBehaviour
 		}
 	}
 
-	public bool TimeValidate(string sTmp)
+	public bool TimeValidate(string sTime)
 	{
 		int iHours = 0;
 		int iMin = 0;
 		string[] sA;
 		string sMin = "";
 
-		sTmp = sTmp.Replace(":", ".");
-		sA = sTmp.Split('.');
+		sTime = sTime.Replace(":", ".");
+		sA = sTime.Split('.');
 
 		if (2 != sA.Length)
 		{
@@ -70,7 +70,7 @@ public class validator : MonoBehaviour
 	{
 		//validate break time
 		if (null != txtTime)
-			if (txtPrev != txtTime.text)
+			if (sTimePrev != txtTime.text)
 			{
 				if (TimeValidate(txtTime.text))
 				{
@@ -81,7 +81,7 @@ public class validator : MonoBehaviour
 				{
 					SetState(false);
 				}
-				txtPrev = txtTime.text;
+				sTimePrev = txtTime.text;
 			}
 	}
 }
