@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using UnityEngine.Video;
 using Xunit;
 
-// Jobs 10 to 14: exercise browser, downloads, favourites, player and help
+// Exercise browser, downloads, favourites, player and help
 public class ExerciseTests : SceneTest
 {
 	static int[] Group2 = { 201, 202, 203, 204, 205, 206, 207, 208, 209, 210, 211, 212, 213, 216 };

@@ -8,7 +8,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 4, 6, 8, 15, 16 and 17: registration, licence refresh, account deletion, subscription, update check, statistics upload
+// Registration, licence refresh, account deletion, subscription, update check, statistics upload
 public class LicenceTests : SceneTest
 {
 	void Registration()

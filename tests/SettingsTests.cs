@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 3, 5, 7 and 9: language, licence key, settings, change of e-mail; the rules they rest on
+// Language, licence key, settings, change of e-mail; the rules they rest on
 public class SettingsTests : SceneTest
 {
 	static string[] Flags = { "FlagFi", "FlagFiSv", "FlagSe", "FlagEn", "FlagDk", "FlagRu", "FlagNo", "FlagEe", "FlagPl", "FlagDe", "FlagEs", "FlagZh", "FlagJa", "FlagNl", "FlagFr" };

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1, 2, 18, 19, 20 and 21: start-up, menu navigation, message box, paste, screen helpers, services
+// Start-up, menu navigation, message box, paste, screen helpers, services
 public class StartupTests : SceneTest
 {
 	[Fact]
