@@ -125,7 +125,7 @@ public class SettingOwnTimes : MonoBehaviour
 
         if(iCountSelected != iCountSelectedPrev)
         {
-            if(1 == CountSelectedOwnTimes())
+            if(1 == iCountSelected)
             {
                 DisableSelectedOwnTimes();
             }
